@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class UIHandler : MonoBehaviour {
+	
+	public UIHandler(){}
+	/// <summary>
+	/// Searches inactive children too and returns the first name match, or null.
+	/// </summary>
+	protected GameObject GetbyName(string name)
+	{
+		Transform[]childrenTransforms = this.GetComponentsInChildren<Transform>(true);  
+		foreach(Transform child in childrenTransforms)
+		{
+			if(child.name == name)
+			{
+				return child.gameObject;
+			}
+		}  
+		return null;
+	}
+}
