@@ -100,6 +100,11 @@ public class Main : MonoBehaviour
 		OnSave.DeleteFile(Application.persistentDataPath,"Award.txt");
 		LastTime=OnSave.loadFile(Application.persistentDataPath,"Time.txt");
 		OnSave.DeleteFile(Application.persistentDataPath,"Time.txt");
+		// A saved time later than now (the clock was set back) counts no time away.
+		if(LastTime>System.DateTime.Now.ToLocalTime())
+		{
+			LastTime=System.DateTime.Now.ToLocalTime();
+		}
 		// Offline refill gives 10 stamina per 1800 s away plus the carried award, adding at most
 		// 50. Example: 4000 s away plus 200 carried is 4200, which gives +20 and carries 600.
 		if(((int)(System.DateTime.Now.ToLocalTime()-LastTime).TotalSeconds+award)/1800.0f*10.0f>50)
