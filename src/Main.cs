@@ -257,27 +257,27 @@ public class Main : MonoBehaviour
 
 	public void UI_Show()
 	{
-		GameObject UIStart=UIMgr.GetByUIName("UIStart").myObject;
+		GameObject UIStart=UIMgr.GetByUIName(UIName.UIStart).myObject;
 		UIStart.transform.SetParent(my_parent);
 		UIStart.transform.localPosition=new Vector3(0,0,0);
 		UIStart.transform.localScale=new Vector3(1,1,1);
 		
-		GameObject UIOver=UIMgr.GetByUIName("UIOver").myObject;
+		GameObject UIOver=UIMgr.GetByUIName(UIName.UIOver).myObject;
 		UIOver.transform.SetParent(my_parent);
 		UIOver.transform.localPosition=new Vector3(0,0,0);
 		UIOver.transform.localScale=new Vector3(1,1,1);
 		
-		GameObject UIWin=UIMgr.GetByUIName("UIWin").myObject;
+		GameObject UIWin=UIMgr.GetByUIName(UIName.UIWin).myObject;
 		UIWin.transform.SetParent(my_parent);
 		UIWin.transform.localPosition=new Vector3(0,0,0);
 		UIWin.transform.localScale=new Vector3(1,1,1);
 		
-		GameObject UITime=UIMgr.GetByUIName("UITime").myObject;
+		GameObject UITime=UIMgr.GetByUIName(UIName.UITime).myObject;
 		UITime.transform.SetParent(my_parent);
 		UITime.transform.localPosition=new Vector3(0,0,0);
 		UITime.transform.localScale=new Vector3(1,1,1);
 		
-		GameObject UIShop=UIMgr.GetByUIName("UIShop").myObject;
+		GameObject UIShop=UIMgr.GetByUIName(UIName.UIShop).myObject;
 		UIShop.transform.SetParent(my_parent);
 		UIShop.transform.localPosition=new Vector3(0,0,0);
 		UIShop.transform.localScale=new Vector3(1,1,1);

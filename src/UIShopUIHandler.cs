@@ -64,7 +64,7 @@ public class UIShopUIHandler : UIHandler {
     {
         Main.HP = BaoshiNum + Main.HP;
         Main.st = "您已成功购买" + BaoshiNum + "颗钻石！";
-        Main.UIMgr.HideUI("UIShop");
+        Main.UIMgr.HideUI(UIName.UIShop);
         Main.isJFCG = true;
     }
     //购买10钻
@@ -137,6 +137,6 @@ public class UIShopUIHandler : UIHandler {
     }
     private void OnButtonClick13()
     {
-        Main.UIMgr.HideUI("UIShop");
+        Main.UIMgr.HideUI(UIName.UIShop);
     }
 }

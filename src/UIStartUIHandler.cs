@@ -21,7 +21,7 @@ public class UIStartUIHandler : UIHandler {
     private void startgame()
     {
         if(Main.HP>=10)
-        Main.UIMgr.HideUI("UIStart");
+        Main.UIMgr.HideUI(UIName.UIStart);
         Main.StG = true;
     }
     private void ExitGame()

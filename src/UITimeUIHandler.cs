@@ -21,7 +21,7 @@ public class UITimeUIHandler : UIHandler
     }
     private void CloseEvent()
     {
-        Main.UIMgr.HideUI("UITime");
+        Main.UIMgr.HideUI(UIName.UITime);
     }
 	// Update is called once per frame
 	void Update () {

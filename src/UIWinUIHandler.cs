@@ -15,7 +15,7 @@ public class UIWinUIHandler : UIHandler {
     }
     private void NextLevel()
     {
-        Main.UIMgr.HideUI("UIWin");
+        Main.UIMgr.HideUI(UIName.UIWin);
         Main.GW = true;
     }
 }
