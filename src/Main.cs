@@ -291,9 +291,9 @@ public class Main : MonoBehaviour
 		if(isStart&&SJ.Zhenshu>0)
 		{
 			// The new pin is parented to the launcher until it sticks to the target.
-			GameObject iii=Instantiate(Jian,JianWeiZhi.position,Jian.transform.rotation)as GameObject;
-			iii.transform.SetParent(JianWeiZhi);
-			iii.transform.localScale=new Vector3(1,1,1);
+			GameObject jian=Instantiate(Jian,JianWeiZhi.position,Jian.transform.rotation)as GameObject;
+			jian.transform.SetParent(JianWeiZhi);
+			jian.transform.localScale=new Vector3(1,1,1);
 			SJ.Zhenshu--;
 		}
 		else

@@ -45,7 +45,7 @@ public class Onfile
 			return 0;
 		}
 		string line=sr.ReadLine();
-		if(line!=null&&System.Text.RegularExpressions.Regex.IsMatch(@line,@"^[-]?\d+[.]?\d*$"))
+		if(line!=null&&System.Text.RegularExpressions.Regex.IsMatch(line,@"^[-]?\d+[.]?\d*$"))
 		{
 			num=float.Parse(line);
 		}
@@ -86,14 +86,12 @@ public class Onfile
 		}
 		try
 		{
-			System.DateTime tmep=System.DateTime.Parse(line);
+			return System.DateTime.Parse(line);
 		}
 		catch
 		{
 			return System.DateTime.Now.ToLocalTime();
 		}
-		System.DateTime time1=System.DateTime.Parse(line);
-		return time1;
 	}
 
 
@@ -116,7 +114,7 @@ public class Onfile
 			return -1;
 		}
 		string line=sr.ReadLine();
-		if(line!=null&&System.Text.RegularExpressions.Regex.IsMatch(@line,@"^[-]?\d+[.]?\d*$"))
+		if(line!=null&&System.Text.RegularExpressions.Regex.IsMatch(line,@"^[-]?\d+[.]?\d*$"))
 		{
 			manual=int.Parse(line);
 		}

@@ -11,15 +11,15 @@ public class UIOverUIHandler : UIHandler {
 	public UIOverUIHandler(){}
 	// Use this for initialization
 	void Start () {
-		GameObject btnHighlightSix = GetbyName("ToTryButton");
-		GameObject btnHighlightSeven = GetbyName("ReturnButton");
-		if(btnHighlightSix != null)
+		GameObject tryObject = GetbyName("ToTryButton");
+		GameObject returnObject = GetbyName("ReturnButton");
+		if(tryObject != null)
 		{
 			                                        
-			ReturnButton = btnHighlightSeven.GetComponent<Button>();
+			ReturnButton = returnObject.GetComponent<Button>();
 
 			
-			RestartButton = btnHighlightSix.GetComponent<Button>();
+			RestartButton = tryObject.GetComponent<Button>();
 			
 		}
 

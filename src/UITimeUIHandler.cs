@@ -16,8 +16,7 @@ public class UITimeUIHandler : UIHandler
         }
         CloseTimeButton.onClick.AddListener(CloseEvent);
         
-        GameObject a = GetbyName("Time");
-        mytime = a.GetComponent<Text>();
+        mytime = GetbyName("Time").GetComponent<Text>();
     }
     private void CloseEvent()
     {
