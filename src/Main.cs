@@ -9,11 +9,11 @@ public class Main : MonoBehaviour
 	/// These flags are set by the UI screens and handled once per frame in PD, which clears each
 	/// after use.
 	/// </summary>
-	public static bool StG=false;
-	public static bool GW=false;
-	public static bool ReG=false;
-	public static bool EG=false;
-	public static bool Re=false;
+	public static bool StartGameRequested=false;
+	public static bool NextLevelRequested=false;
+	public static bool RestartRequested=false;
+	public static bool ExitRequested=false;
+	public static bool ReturnRequested=false;
 	public Transform my_parent;
 
 
@@ -30,7 +30,7 @@ public class Main : MonoBehaviour
 
 	private Onfile OnSave;
 
-	public static string st;
+	public static string message;
 	public Text Daoju_show;
 	float Showjishi=0;
 
@@ -159,14 +159,14 @@ public class Main : MonoBehaviour
 			}
 		}
 
-		Daoju_show.text=st;
+		Daoju_show.text=message;
 		// A single space counts as empty; any other message clears after 3 seconds.
-		if(st!=" ")
+		if(message!=" ")
 		{
 			Showjishi+=Time.deltaTime;
 			if(Showjishi>3)
 			{
-				st=" ";
+				message=" ";
 				Showjishi=0;
 			}
 		}
@@ -227,31 +227,31 @@ public class Main : MonoBehaviour
 	void PD()
 	{
 
-		if(StG)
+		if(StartGameRequested)
 		{
 			StartGame();
-			StG=false;
+			StartGameRequested=false;
 		}
-		if(GW)
+		if(NextLevelRequested)
 		{
 
 			NextLevelGame();
-			GW=false;
+			NextLevelRequested=false;
 		}
-		if(ReG)
+		if(RestartRequested)
 		{
 			RestartGame();
-			ReG=false;
+			RestartRequested=false;
 		}
-		if(EG) 
+		if(ExitRequested) 
 		{
 			ExitGame();
-			EG=false;
+			ExitRequested=false;
 		}
-		if(Re) 
+		if(ReturnRequested) 
 		{
 			ReStartUI();
-			Re=false;
+			ReturnRequested=false;
 		}
 	}
 

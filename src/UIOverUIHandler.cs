@@ -35,7 +35,7 @@ public class UIOverUIHandler : UIHandler {
 	/// </summary>
 	void RestartEvent()//再次挑战方法
 	{
-		Main.ReG=true;
+		Main.RestartRequested=true;
 
 		if (Main.HP>=10) 
 		{
@@ -45,13 +45,13 @@ public class UIOverUIHandler : UIHandler {
 	}
 	
 	/// <summary>
-	/// Re clears SJ.isOver so GameOver stops showing this screen.
+	/// ReturnRequested clears SJ.isOver so GameOver stops showing this screen.
 	/// </summary>
 	void ReturnEvent()//返回主菜单
 	{
 		Main.UIMgr.HideUI(UIName.UIOver);
 
 		Main.UIMgr.ShowUI (UIName.UIStart);
-		Main.Re=true;
+		Main.ReturnRequested=true;
 	}
 }

@@ -46,7 +46,7 @@ public class UIShopUIHandler : UIHandler {
         string[] res = result.Split('|');
         if ("3" == res[1])
         {
-            Main.st = "您已取消购买！";
+            Main.message = "您已取消购买！";
         }
         else if ("1" == res[1])
         {
@@ -54,7 +54,7 @@ public class UIShopUIHandler : UIHandler {
         }
         else if ("2" == res[1])
         {
-            Main.st = "未能成功购买，请重试！";
+            Main.message = "未能成功购买，请重试！";
         }
         else
         {
@@ -63,7 +63,7 @@ public class UIShopUIHandler : UIHandler {
     private void Result()
     {
         Main.HP = BaoshiNum + Main.HP;
-        Main.st = "您已成功购买" + BaoshiNum + "颗钻石！";
+        Main.message = "您已成功购买" + BaoshiNum + "颗钻石！";
         Main.UIMgr.HideUI(UIName.UIShop);
         Main.isJFCG = true;
     }

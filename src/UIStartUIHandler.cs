@@ -22,11 +22,11 @@ public class UIStartUIHandler : UIHandler {
     {
         if(Main.HP>=10)
         Main.UIMgr.HideUI(UIName.UIStart);
-        Main.StG = true;
+        Main.StartGameRequested = true;
     }
     private void ExitGame()
     {
-        Main.EG = true;
+        Main.ExitRequested = true;
         print("退出");
     }
 }

@@ -16,6 +16,6 @@ public class UIWinUIHandler : UIHandler {
     private void NextLevel()
     {
         Main.UIMgr.HideUI(UIName.UIWin);
-        Main.GW = true;
+        Main.NextLevelRequested = true;
     }
 }

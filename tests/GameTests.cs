@@ -17,8 +17,8 @@ public class GameTests : System.IDisposable
 	public GameTests()
 	{
 		SJ.isOver = SJ.isCG = SJ.isGuo = false;
-		Main.StG = Main.GW = Main.ReG = Main.EG = Main.Re = Main.isJFCG = false;
-		Main.st = null;
+		Main.StartGameRequested = Main.NextLevelRequested = Main.RestartRequested = Main.ExitRequested = Main.ReturnRequested = Main.isJFCG = false;
+		Main.message = null;
 		CmBillingAndroid.Instance.Answer = "2";
 		CmBillingAndroid.Instance.Exited = CmBillingAndroid.Instance.Initialized = false;
 		System.Console.SetOut(output);
@@ -215,10 +215,10 @@ public class GameTests : System.IDisposable
 		Assert.False(shop.Page1.activeSelf);
 		Assert.True(shop.Page2.activeSelf);
 		Click("Button5");
-		Assert.Equal("未能成功购买，请重试！", Main.st);
+		Assert.Equal("未能成功购买，请重试！", Main.message);
 		Assert.Equal(50, Main.HP);
 		Run(3.1f);
-		Assert.Equal(" ", Main.st);
+		Assert.Equal(" ", Main.message);
 		Click("CloseShopButton");
 		Assert.False(Shown(UIName.UIShop));
 	}
@@ -315,11 +315,11 @@ public class GameTests : System.IDisposable
 		Click("ShopButton");
 		CmBillingAndroid.Instance.Answer = "3";
 		Click("Button1");
-		Assert.Equal("您已取消购买！", Main.st);
+		Assert.Equal("您已取消购买！", Main.message);
 		Assert.True(Shown(UIName.UIShop));
 		CmBillingAndroid.Instance.Answer = "1";
 		Click("Button1");
-		Assert.Equal("您已成功购买210颗钻石！", Main.st);
+		Assert.Equal("您已成功购买210颗钻石！", Main.message);
 		Assert.False(Shown(UIName.UIShop));
 		Assert.Equal("260", main.HP_show.text);
 		Assert.Equal("260", Saved("Manuml.txt"));
