@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class GiveZhen : MonoBehaviour {
-	private bool isone;
+	private bool isStuck;
 	// Use this for initialization
 	void Start () {
 	
@@ -23,7 +23,7 @@ public class GiveZhen : MonoBehaviour {
 			gameObject.rigidbody2D.gravityScale=0;
 			SJ.isOver=true;
 			// Only a pin that has not yet stuck is destroyed; a pin already on the target stays.
-			if (!isone) 
+			if (!isStuck) 
 			{
 				Destroy(this.gameObject);
 
@@ -34,10 +34,10 @@ public class GiveZhen : MonoBehaviour {
 			gameObject.transform.SetParent(co.transform); 
 			gameObject.rigidbody2D.isKinematic=true;
 			gameObject.rigidbody2D.gravityScale=0;
-			if (!isone) 
+			if (!isStuck) 
 			{
 				SJ.isGuo=true;
-				isone=true;
+				isStuck=true;
 			}
 			// Zhenshu drops when a pin is fired, so zero here means the last pin has landed: a
 			// win.

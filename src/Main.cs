@@ -52,7 +52,7 @@ public class Main : MonoBehaviour
 	public GameObject[] Yuans;
 	public GameObject Jian;
 
-	float zhuanShu=0;
+	float reverseTime=0;
 	float ZhuanSu;
 	float zhuanTime=0;
 
@@ -197,10 +197,10 @@ public class Main : MonoBehaviour
 			zhuanTime+=Time.deltaTime;
 			// The target reverses direction every 5 to 9 whole seconds (Random.Range excludes its
 			// int maximum).
-			if(zhuanTime>=zhuanShu)
+			if(zhuanTime>=reverseTime)
 			{
 				zhuanTime=0;
-				zhuanShu=Random.Range(5,10);
+				reverseTime=Random.Range(5,10);
 				ZhuanSu=-ZhuanSu;
 			}
 			if(SJ.isGuo)
@@ -380,7 +380,7 @@ public class Main : MonoBehaviour
 			isPlay=true;
 			SJ.isCG=false;
 			daojishi=0;
-			zhuanShu=Random.Range(5,10);
+			reverseTime=Random.Range(5,10);
 			SJBS();
 		}
 		else
@@ -420,7 +420,7 @@ public class Main : MonoBehaviour
 			isPlay=true;
 			SJ.isCG=false;
 			daojishi=0;
-			zhuanShu=Random.Range(5,10);
+			reverseTime=Random.Range(5,10);
 			SJBS();
 		}
 		else
@@ -470,7 +470,7 @@ public class Main : MonoBehaviour
 		isPlay=true;
 		SJ.isCG=false;
 		daojishi=0;
-		zhuanShu=Random.Range(5,10);
+		reverseTime=Random.Range(5,10);
 
 	    SJBS();
 	}
