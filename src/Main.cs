@@ -93,9 +93,6 @@ public class Main : MonoBehaviour
 		{
 			HP=50;
 		}
-		else
-		{
-		}
 		award=OnSave.LoadNum(Application.persistentDataPath,"Award.txt");
 		OnSave.DeleteFile(Application.persistentDataPath,"Award.txt");
 		LastTime=OnSave.loadFile(Application.persistentDataPath,"Time.txt");
@@ -295,10 +292,6 @@ public class Main : MonoBehaviour
 			jian.transform.SetParent(JianWeiZhi);
 			jian.transform.localScale=new Vector3(1,1,1);
 			SJ.Zhenshu--;
-		}
-		else
-		{
-
 		}
 	}
 	/// <summary>

@@ -3,11 +3,6 @@ using System.IO;
 
 public class Onfile 
 {
-	public Onfile()
-	{
-		
-	}
-
 	/// <summary>
 	/// Appends when the file exists, so callers delete it first to keep a single line.
 	/// </summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class UIHandler : MonoBehaviour {
-	
-	public UIHandler(){}
 	/// <summary>
 	/// Searches inactive children too and returns the first name match, or null.
 	/// </summary>

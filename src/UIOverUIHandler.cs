@@ -8,7 +8,6 @@ public class UIOverUIHandler : UIHandler {
 	private Button ReturnButton;
 
 	private Button RestartButton;
-	public UIOverUIHandler(){}
 	// Use this for initialization
 	void Start () {
 		GameObject tryObject = GetbyName("ToTryButton");

@@ -56,9 +56,6 @@ public class UIShopUIHandler : UIHandler {
         {
             Main.message = "未能成功购买，请重试！";
         }
-        else
-        {
-        }
     }
     private void Result()
     {
